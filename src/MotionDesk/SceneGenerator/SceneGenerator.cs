@@ -35,9 +35,9 @@ namespace torneTec.MotionDesk.SceneGenerator
         public void Initialize(_Application application)
         {
             MessageManager.Instance.Submit(new IDS_COMPONENT_INITIALIZED());
-            // The service provider is created from its CLSID; the same provider is used both to
-            // fetch the user data manager and to register this component.
-            ServiceProvider serviceProvider = (ServiceProvider)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("9aa61a2f-888c-4a19-b65c-af6f4c0c5de4")));
+            // The same service provider is used both to fetch the user data manager and to
+            // register this component.
+            ServiceProvider serviceProvider = new ServiceProvider();
 
             IDSUserDataManager userDataManager = serviceProvider.GetService(typeof(IDSUserDataManager).GUID) as IDSUserDataManager;
             // Settings are registered at user level under the GUID of SceneGeneratorSettings, so
@@ -48,7 +48,7 @@ namespace torneTec.MotionDesk.SceneGenerator
             // Registers this instance so other components can ask the provider for ISceneGenerator
             // and call CreateScene.
             serviceProvider.RegisterService(this, typeof(ISceneGenerator).GUID);
-            m_Visualization_SceneGenerator = (Visualization_SceneGenerator)Activator.CreateInstance(System.Type.GetTypeFromCLSID(new System.Guid("84F39763-91E2-46F7-8D02-9410066891D7")));
+            m_Visualization_SceneGenerator = new Visualization_SceneGenerator();
 
             //Load plugins from Plugin CinfigFile
             plginMgr = new PluginManager();
@@ -62,9 +62,10 @@ namespace torneTec.MotionDesk.SceneGenerator
 
         public void Uninitialize()
         {
-            // Only the application reference is released; the plug-in manager and the COM objects
-            // stay referenced.
+            // The application reference is released and the MessageManager disposed; the plug-in
+            // manager and the COM objects stay referenced.
             m_Application = null;
+            MessageManager.Instance.Dispose();
         }
         #endregion
         #endregion

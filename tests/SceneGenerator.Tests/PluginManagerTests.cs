@@ -1,0 +1,20 @@
+using System.Linq;
+using torneTec.MotionDesk.SceneGenerator;
+using Xunit;
+
+namespace SceneGenerator.Tests
+{
+    public class PluginManagerTests
+    {
+        [Fact]
+        public void AConfiguredPluginThatIsMissingIsReported()
+        {
+            TestHost host = new TestHost("<Plugin Name=\"Missing\" Index=\"0\"/>");
+
+            string output = TestHost.Output(() => Assert.Empty(new PluginManager().LoadPlugins()));
+
+            Assert.Contains("Error SceneGenerator 31.1 #3 IDS_SCENEGENERATOR_ERROR Log: ", output);
+            Assert.Contains("Missing.dll doen´t exist", output);
+        }
+    }
+}
