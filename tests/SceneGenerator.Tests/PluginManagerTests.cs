@@ -16,5 +16,13 @@ namespace SceneGenerator.Tests
             Assert.Contains("Error SceneGenerator 31.1 #3 IDS_SCENEGENERATOR_ERROR Log: ", output);
             Assert.Contains("Missing.dll doen´t exist", output);
         }
+
+        [Fact]
+        public void APluginIsKeyedOnlyByItsOwnName()
+        {
+            TestHost host = new TestHost("<Plugin Name=\"Roa\" Index=\"0\"/><Plugin Name=\"Road\" Index=\"1\"/>");
+
+            TestHost.Output(() => Assert.Equal(new[] { 1 }, new PluginManager().LoadPlugins().Keys.ToArray()));
+        }
     }
 }

@@ -56,10 +56,9 @@ namespace torneTec.MotionDesk.SceneGenerator
                             //Check if are in configfile
                             foreach (string assemblyKey in pluginsIndex.Keys)
                             {
-                                // Substring match on the assembly full name, so one name contained
-                                // in another, as "Road" in "RoadMarks", maps the plug-in to both
-                                // indices.
-                                if (dllPlugin.FullName.Contains(assemblyKey))
+                                // The assembly's own name must equal the config name, so "Road"
+                                // does not match "RoadMarks".
+                                if (dllPlugin.GetName().Name.Equals(assemblyKey))
                                 {
                                     // The first plug-in registered for an index wins; later
                                     // matches are dropped.
