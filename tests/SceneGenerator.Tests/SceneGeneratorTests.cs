@@ -1,6 +1,4 @@
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Linq;
 using torneTec.Common.ServiceProvider;
 using torneTec.MotionDeskDefinitionsLib;
@@ -38,11 +36,7 @@ namespace SceneGenerator.Tests
             string roadFile = host.RoadFile(2);
             Assert.True(sceneGenerator.OnUpdateTest());
 
-            string created = TestHost.Output(() => TestHost.Answer("Select a Road File", dialog =>
-            {
-                dialog.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = roadFile;
-                TestHost.Click(dialog, "Open");
-            }, sceneGenerator.OnTest));
+            string created = TestHost.Output(() => TestHost.Answer("Select a Road File", TestHost.Open(roadFile), sceneGenerator.OnTest));
             string cancelled = TestHost.Output(() => TestHost.Answer("Select a Road File",
                 dialog => TestHost.Click(dialog, "Cancel"), sceneGenerator.OnTest));
 
@@ -61,12 +55,8 @@ namespace SceneGenerator.Tests
             File.WriteAllText(notXml, "no road");
             bool shown = false;
 
-            TestHost.Answer("", messageBox => { shown = true; TestHost.Click(messageBox, "OK"); }, () =>
-                TestHost.Answer("Select a Road File", dialog =>
-                {
-                    dialog.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = notXml;
-                    TestHost.Click(dialog, "Open");
-                }, sceneGenerator.OnTest));
+            TestHost.Answer("", messageBox => { shown = true; TestHost.Click(messageBox, "OK"); },
+                () => TestHost.Answer("Select a Road File", TestHost.Open(notXml), sceneGenerator.OnTest));
 
             Assert.True(shown);
         }

@@ -92,6 +92,16 @@ namespace SceneGenerator.Tests
             }
         }
 
+        /// <summary>Answers the file dialog with that file.</summary>
+        public static Action<Form> Open(string file)
+        {
+            return dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = file;
+                Click(dialog, "Open");
+            };
+        }
+
         public static void Click(Form window, string button)
         {
             window.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
