@@ -19,7 +19,6 @@ namespace torneTec.Common.UserData
         void RegisterUserData(UserSettingsLevel level, string guid);
     }
 
-    [Guid("A4E7C912-58B3-4F06-9D2C-1B7E3F8A6D49")]
     public interface IDSUserDataInternal
     {
         void Deserialize(IDSSerialize stream);
