@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using Xunit;
 
@@ -12,11 +13,13 @@ namespace SceneGenerator.Tests
             + "CircleSegmentSample=2, ClothoidSegmentSample=3, SplineSegmentSample=4, HeadingSample=5, SlopeSample=6";
 
         [Fact]
-        public void LoadedSettingsReachThePluginsAndSaveWritesTheFourKeys()
+        public void LoadedSettingsReachThePluginsAndSaveWritesThemBack()
         {
             TestHost host = new TestHost();
             SceneGenerator sceneGenerator = new SceneGenerator();
             sceneGenerator.Initialize(host);
+            new XElement("UserSettings", new XElement("SceneGenerator", new XElement("LOD", 1))).Save(host.SettingsFile);
+            host.UserData.Load();
             XElement section = new XElement("SceneGenerator");
             foreach (string setting in Stored.Split(new[] { ", " }, System.StringSplitOptions.None))
                 section.SetElementValue(setting.Split('=')[0], setting.Split('=')[1]);
@@ -28,9 +31,8 @@ namespace SceneGenerator.Tests
             host.UserData.Save();
 
             Assert.Contains("settings: " + Stored, output);
-            Assert.Equal("<SceneGenerator><LOD>3</LOD><StandardLength>40</StandardLength><StandardSamples>16</StandardSamples>"
-                + "<TransitionSlice>8</TransitionSlice></SceneGenerator>",
-                XElement.Load(host.SettingsFile).Element("SceneGenerator").ToString(SaveOptions.DisableFormatting));
+            Assert.Equal(Stored, string.Join(", ",
+                XElement.Load(host.SettingsFile).Element("SceneGenerator").Elements().Select(e => e.Name + "=" + e.Value)));
         }
     }
 }

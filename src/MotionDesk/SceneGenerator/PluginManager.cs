@@ -21,8 +21,8 @@ namespace torneTec.MotionDesk.SceneGenerator
     public class PluginManager
     {
         /// <summary>
-        /// Keyed by the Index from PluginConfig.xml; Create and SetUserSettingValues look plug-ins
-        /// up by 0, 1, 2, so indices must run from 0 without gaps.
+        /// Keyed by the Index from PluginConfig.xml; Create and SetUserSettingValues take plug-ins
+        /// in ascending index order, so the index of a missing DLL is skipped.
         /// </summary>
         private Dictionary<int, SceneGeneratorPluginInterface.ISceneGeneratorPlugin> plugins;
         private Dictionary<string, int> pluginsIndex;
@@ -113,9 +113,8 @@ namespace torneTec.MotionDesk.SceneGenerator
         public void Create(string roadNetworkXML)
         {
             // Plug-ins run in index order, and one returning false stops the ones after it.
-            for (int i = 0; i < plugins.Count; i++)
+            foreach (int i in plugins.Keys.OrderBy(index => index))
             {
-                // With a gap in the indices, plugins[i] throws KeyNotFoundException.
                 if (!plugins[i].Create(roadNetworkXML))
                 {
                     break;
@@ -128,7 +127,7 @@ namespace torneTec.MotionDesk.SceneGenerator
         {
             foreach (KeyValuePair<string, string> keyvalue in SceneGeneratorSettings.mDUserSettingsData)
             {
-                for (int i = 0; i < plugins.Count; i++)
+                foreach (int i in plugins.Keys.OrderBy(index => index))
                 {
                     // A false return stops passing this key to higher indices, but the next key
                     // starts again at index 0.

@@ -37,8 +37,8 @@ namespace torneTec.MotionDesk.SceneGenerator
         private int StandardSamples = 32;
         private int TransitionSlice = 32;
         /// <summary>
-        /// Static, so all instances and the plug-in manager share one table; it is filled only by
-        /// Deserialize and emptied at the start of Serialize.
+        /// Static, so all instances and the plug-in manager share one table; Deserialize empties
+        /// and fills it, and Serialize writes its sampling keys back.
         /// </summary>
         public static Dictionary<string, string> mDUserSettingsData = new Dictionary<string, string>();
         /// <summary>
@@ -52,6 +52,8 @@ namespace torneTec.MotionDesk.SceneGenerator
         {
             try
             {
+                mDUserSettingsData.Clear();
+
                 // First, open a section
                 string key = "SceneGenerator";
                 // An open result of 0 means success; otherwise nothing is read but the section is
@@ -63,9 +65,6 @@ namespace torneTec.MotionDesk.SceneGenerator
                     object value;
                     if (stream.ReadData(ref key, out value) == 0)
                     { 
-                        // Dictionary.Add throws on a duplicate key, so a second Deserialize
-                        // without an intervening Serialize throws here; the catch then skips every
-                        // later key.
                         mDUserSettingsData.Add(key, System.Convert.ToString(value)); 
                         // A value that does not convert to int throws after the string was already
                         // added, and the remaining keys are skipped.
@@ -95,7 +94,7 @@ namespace torneTec.MotionDesk.SceneGenerator
                     }
 
                     // The sampling keys from here on are only stored as strings for the plug-ins;
-                    // they have no typed field and are never written by Serialize.
+                    // they have no typed field, and Serialize writes them back from the table.
                     key = "LineSegmentSample";
                     if (stream.ReadData(ref key, out value) == 0)
                     {
@@ -178,10 +177,8 @@ namespace torneTec.MotionDesk.SceneGenerator
             try
             {
                 // save user settings
-                mDUserSettingsData.Clear();
-
                 string key = "SceneGenerator";
-                // Both branches write the same four values whether or not the section opened, so a
+                // Both branches write the four typed values whether or not the section opened, so a
                 // failed open writes them outside the section.
                 if (stream.OpenSection(ref key) == 0)
                 {
@@ -194,7 +191,12 @@ namespace torneTec.MotionDesk.SceneGenerator
                     stream.WriteData("StandardSamples", StandardSamples);
 
                     stream.WriteData("TransitionSlice", TransitionSlice);
-                   
+
+                    foreach (KeyValuePair<string, string> keyvalue in mDUserSettingsData)
+                    {
+                        if (keyvalue.Key.EndsWith("Sample"))
+                            stream.WriteData(keyvalue.Key, keyvalue.Value);
+                    }
 
                 }
                 else
