@@ -130,7 +130,7 @@ namespace torneTec.MotionDesk.SceneGenerator
                 foreach (int i in plugins.Keys.OrderBy(index => index))
                 {
                     // A false return stops passing this key to higher indices, but the next key
-                    // starts again at index 0.
+                    // starts again at the lowest index.
                     if (!plugins[i].SetValue(keyvalue.Key, keyvalue.Value))
                         break;
                 }
