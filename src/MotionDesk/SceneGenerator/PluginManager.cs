@@ -24,12 +24,12 @@ namespace torneTec.MotionDesk.SceneGenerator
         /// Keyed by the Index from PluginConfig.xml; Create and SetUserSettingValues take plug-ins
         /// in ascending index order, so the index of a missing DLL is skipped.
         /// </summary>
-        private Dictionary<int, SceneGeneratorPluginInterface.ISceneGeneratorPlugin> plugins;
+        private Dictionary<int, ISceneGeneratorPlugin> plugins;
         private Dictionary<string, int> pluginsIndex;
 
         public Dictionary<int, ISceneGeneratorPlugin> LoadPlugins()
         {
-            plugins = new Dictionary<int, SceneGeneratorPluginInterface.ISceneGeneratorPlugin>();
+            plugins = new Dictionary<int, ISceneGeneratorPlugin>();
             // LoadPluginConfig throws if the config file is missing or an entry lacks Name or
             // Index; nothing here catches that.
             pluginsIndex = LoadPluginConfig();
@@ -38,7 +38,7 @@ namespace torneTec.MotionDesk.SceneGenerator
             {
                 // The plug-in DLL name is the config Name plus ".dll" in the MotionDesk bin folder
                 // under TORNETEC_ROOT.
-                string assemblyPath = Environment.GetEnvironmentVariable("TORNETEC_ROOT") + "\\MotionDesk\\bin\\" + IndexKvp.Key.ToString() + ".dll";
+                string assemblyPath = Environment.GetEnvironmentVariable("TORNETEC_ROOT") + "\\MotionDesk\\bin\\" + IndexKvp.Key + ".dll";
                 if (File.Exists(assemblyPath))
                 {
                     Assembly dllPlugin = Assembly.LoadFile(assemblyPath);
@@ -50,7 +50,7 @@ namespace torneTec.MotionDesk.SceneGenerator
                             // Every type implementing the interface is created and initialized,
                             // even ones that are never stored because their index is already
                             // taken.
-                            SceneGeneratorPluginInterface.ISceneGeneratorPlugin plugin = (SceneGeneratorPluginInterface.ISceneGeneratorPlugin)Activator.CreateInstance(type);
+                            ISceneGeneratorPlugin plugin = (ISceneGeneratorPlugin)Activator.CreateInstance(type);
                             plugin.Initialize();
 
                             //Check if are in configfile
@@ -73,7 +73,7 @@ namespace torneTec.MotionDesk.SceneGenerator
                 }
                 else
                 {
-                    MessageManager.Instance.Submit(new torneTec.Messages.IDS_SCENEGENERATOR_ERROR(assemblyPath + " doen´t exist"));
+                    MessageManager.Instance.Submit(new IDS_SCENEGENERATOR_ERROR(assemblyPath + " doen´t exist"));
                 }
 
             }
@@ -85,10 +85,8 @@ namespace torneTec.MotionDesk.SceneGenerator
         
         private Dictionary<string, int> LoadPluginConfig()
         {
-            XDocument xmlDoc = new XDocument();
-
             string configPath = Environment.GetEnvironmentVariable("TORNETEC_ROOT") + "\\MotionDesk\\bin\\PluginConfig.xml";
-            xmlDoc = XDocument.Load(configPath);
+            XDocument xmlDoc = XDocument.Load(configPath);
 
             Dictionary<string, int> xmlPluginsIndex = new Dictionary<string, int>();
 

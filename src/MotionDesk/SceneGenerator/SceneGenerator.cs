@@ -23,7 +23,7 @@ namespace torneTec.MotionDesk.SceneGenerator
     {
 
         private _Application m_Application = null;
-        public torneTec.Visualization3DLib.Visualization_SceneGenerator m_Visualization_SceneGenerator = null;
+        public Visualization_SceneGenerator m_Visualization_SceneGenerator = null;
         internal PluginManager plginMgr;
         #region Interface Initialization and Uninitialization
         /// <summary>
