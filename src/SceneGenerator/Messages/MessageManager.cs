@@ -78,8 +78,7 @@ namespace torneTec.SceneGenerator.Messages
             // Extra close calls with no open group are ignored.
             if (m_contextCollection.Count > 0)
             {
-                IContext tmpCont = m_contextCollection.Pop();
-                tmpCont.Dispose();
+                m_contextCollection.Pop().Dispose();
             }
 
         }
